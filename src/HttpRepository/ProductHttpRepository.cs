@@ -1,0 +1,208 @@
+using DrariDexIntBusinessLibrary;
+using System.Net.Http;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text;
+using System.Net.Http.Headers;
+using QUAVITORClaimBusinessLibrary;
+using QUAVITORShared.Shared;
+namespace BlazorApp.Client.HttpRepository
+{
+    /// <summary>
+    /// Every method rethrows what it catches, so HTTP and JSON failures reach the caller unchanged.
+    /// </summary>
+    public class ProductHttpRepository : IProductHttpRepository
+    {
+        private readonly HttpClient _client;
+
+        private readonly JsonSerializerOptions _options;
+
+        public ProductHttpRepository(HttpClient client)
+        {
+            _client = client;
+            _options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+        }
+
+        public async Task<clsFileUpload> UploadProductImage(MultipartFormDataContent content, string pstrProgram)
+        {
+            clsFileUpload? loclsFileUpload = null;
+            HttpResponseMessage? lpostResult = null;
+            try
+            {
+                // Any program other than these two (case-insensitive) sends nothing, and the
+                // method then returns null despite the non-nullable return type.
+                switch (pstrProgram.ToUpper())
+                {
+                    case "EBAYINTCLAIM":
+                        lpostResult = await _client.PostAsync($"upload/ProgramName?Program={pstrProgram}", content);
+                        break;
+                    case "PIPCLAIM":
+                        lpostResult = await _client.PostAsync($"upload/ProgramName?Program={pstrProgram}", content);
+                        break;
+                   
+                }
+                if (lpostResult != null)
+                {
+                    var lstrResult = await lpostResult.Content.ReadAsStringAsync();
+                    if (!lpostResult.IsSuccessStatusCode)
+                    {
+                        // The response body becomes the exception message, so server error text
+                        // reaches the caller.
+                        throw new ApplicationException(lstrResult);
+                    }
+
+                    // Case-insensitive matching lets camelCase server JSON bind to the PascalCase
+                    // properties.
+                    var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+                    loclsFileUpload = JsonSerializer.Deserialize<clsFileUpload>(lstrResult, options);
+                }
+                
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            return loclsFileUpload!;
+        }
+
+        public async Task<bool> SendQUAVITORClaimInitialLog(string pstrSource)
+        {
+            bool lboolReturn = false;
+
+            var pstrURL = "QUAVITORClaimInitialLog";
+            try
+            {
+                // For source "web" the body is the text QUAVITORClaimInitialLog-web, sent with a
+                // JSON content type even though it is not quoted JSON.
+                pstrURL = $"{pstrURL}-{pstrSource}";
+                var content = new StringContent(pstrURL, Encoding.UTF8, "application/json");
+
+                HttpResponseMessage? lpostResult = await _client.PostAsync("QUAVITORClaimInitialLog/", content);
+                if (lpostResult != null)
+                {
+                    var lstrResult = await lpostResult.Content.ReadAsStringAsync();
+                    if (!lpostResult.IsSuccessStatusCode)
+                    {
+                        throw new ApplicationException(lstrResult);
+                    }
+
+                    // True only after a success status; a failure status throws instead of
+                    // returning false.
+                    lboolReturn = true;
+                }
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+
+            return lboolReturn;
+        }
+
+        public async Task<clsICF_Form> SubmiteBayIntClaim(clsICF_Form pClaimForm)
+        {
+            clsICF_Form? lClaimForm = null;
+
+            try
+            {
+                // IncludeFields is needed so public fields on the form are serialized, not just
+                // properties; names keep their exact casing.
+                var lclsOption = new JsonSerializerOptions
+                {
+                    IncludeFields = true,
+                    PropertyNameCaseInsensitive = false
+                };
+
+                var content = new StringContent(JsonSerializer.Serialize(pClaimForm, lclsOption), Encoding.UTF8, "application/json");
+
+                var response = await _client.PostAsync("eBayInt", content);
+                // The status code is not checked here, so an error body is passed to the
+                // deserializer and may throw or yield a partly empty form.
+                var content1 = await response.Content.ReadAsStringAsync();
+                var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+                // A JSON null response makes this null, which is returned despite the non-nullable
+                // signature.
+                lClaimForm = JsonSerializer.Deserialize<clsICF_Form>(content1, options);
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            return lClaimForm!;
+        }
+
+        public async Task<clsQUAVITORClaimForm> SubmitQUAVITORClaim(clsQUAVITORClaimForm pClaimForm)
+        {
+            clsQUAVITORClaimForm? lClaimForm = null;
+
+            try
+            {
+                var lclsOption = new JsonSerializerOptions
+                {
+                    IncludeFields = true,
+                    PropertyNameCaseInsensitive = false
+                };
+
+                var content = new StringContent(JsonSerializer.Serialize(pClaimForm, lclsOption), Encoding.UTF8, "application/json");
+
+                var response = await _client.PostAsync("QUAVITORClaim", content);
+                // As with the other submit methods, a non-success status is not checked before
+                // deserializing.
+                var content1 = await response.Content.ReadAsStringAsync();
+                var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimForm>(content1, options);
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            return lClaimForm!;
+        }
+
+        public async Task<clsQUAVITORClaimUSPSForm> SubmitPIPUSPSClaim(clsQUAVITORClaimUSPSForm pClaimForm)
+        {
+            clsQUAVITORClaimUSPSForm? lClaimForm = null;
+
+            try
+            {
+                var lclsOption = new JsonSerializerOptions
+                {
+                    IncludeFields = true,
+                    PropertyNameCaseInsensitive = false
+                };
+
+                var content = new StringContent(JsonSerializer.Serialize(pClaimForm, lclsOption), Encoding.UTF8, "application/json");
+
+                var response = await _client.PostAsync("QUAVITORClaimUSPS", content);
+                // The response status is not checked, so an error body goes straight to
+                // deserialization.
+                var content1 = await response.Content.ReadAsStringAsync();
+                var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimUSPSForm>(content1, options);
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            return lClaimForm!;
+        }
+
+        private async Task Test()
+        {
+            try
+            {
+                var lclsTest = new clsTest
+                {
+                    Test = "tEST"
+                };
+                var content = new StringContent(JsonSerializer.Serialize(lclsTest), Encoding.UTF8, "application/json");
+
+                await _client.PostAsync("Test", content);
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+    }
+}

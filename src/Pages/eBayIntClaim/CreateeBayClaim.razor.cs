@@ -1,0 +1,173 @@
+using BlazorApp.Client.HttpRepository;
+using ShipCoverIntBusinessLibrary;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.JSInterop;
+using PIPShared.Shared;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using PIPShared;
+using Microsoft.AspNetCore.Components.Web;
+using BlazorApp.Client.Shared;
+using PIPClaimBusinessLibrary;
+using BlazorApp.Client.Pages.Claim;
+using PIPClientLoginBusinessLibrary;
+using BlazorBootstrap;
+
+
+namespace BlazorApp.Client.Pages.eBayIntClaim
+{
+    [Layout(typeof(Shared.EBayLayout))]
+    [Route("/PIPClaim/eBayIntClaim/CreateeBayClaim")]
+    public partial class CreateeBayClaim
+    {
+        private SuccessNotification _notification;
+        private ShipCoverIntBusinessLibrary.clsICF_Form moclsForm = new ShipCoverIntBusinessLibrary.clsICF_Form();
+
+        private PIPShared.Shared.clsFileUpload moClaimFile;
+        private PIPShared.Shared.clsFileUpload moVerifiedFile;
+        private EditContext editContext;
+        private bool isLoading;
+        EditContext EC { get; set; }
+        protected override void OnInitialized()
+        {
+            // The form and every bound input use EC, so validation messages and field-change
+            // events all refer to this one model instance.
+            EC = new EditContext(moclsForm);
+            EC.OnFieldChanged += OnFieldChanged;
+            base.OnInitialized();
+
+        }
+        [Inject]
+        public IProductHttpRepository ProductRepo { get; set; }
+        private void OnFieldChanged(object sender, FieldChangedEventArgs e)
+        {
+            var field = e.FieldIdentifier;
+
+            try
+            {
+                if (this.moclsForm != null)
+                {
+                    var name = field.FieldName;
+
+                }
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+
+        }
+
+        /// <summary>
+        /// UploadFor must match the UploadFor attribute set on the UploadFile component in the
+        /// markup; any other value is ignored and leaves the form unchanged.
+        /// </summary>
+        private void UploadFile(clsFileUpload pclsFileUpload)
+        {
+            if (pclsFileUpload != null)
+            {
+                switch (pclsFileUpload.UploadFor)
+                {
+                    case "ClaimFileUpload":
+                        moclsForm.ClaimFileUpload = pclsFileUpload;
+                        // Field names are given as strings, so renaming the property on the form
+                        // class breaks this link to its ValidationMessage without a compile error.
+                        FieldIdentifier le = EC.Field("ClaimFileUpload");
+                        // Raising the change event revalidates this field, so the "required"
+                        // message for the screenshot clears as soon as a file is chosen.
+                        EC.NotifyFieldChanged(le);
+                        break;
+                    case "VerifiedFileUpload":
+                        moclsForm.VerifiedFileUpload = pclsFileUpload;
+                        FieldIdentifier vef= EC.Field("VerifiedFileUpload");
+                        EC.NotifyFieldChanged(vef);
+                        break;
+                    default:
+                        break;
+                }
+                var pass = pclsFileUpload.FileName;
+               
+            }
+        }
+
+
+        /// <summary>
+        /// Get List of File name
+        /// </summary>
+        private void GetListofFileName()
+        {
+            List<string> sFile = null;
+            try
+            {
+                sFile = new List<string>();
+                if (moclsForm != null)
+                {
+                    List<string> lstfile = new List<string>();
+                    if (moclsForm.ClaimFileUpload != null)
+                    {
+                        lstfile.Add(moclsForm.ClaimFileUpload.FullFileName);
+                    }
+                    if (moclsForm.VerifiedFileUpload != null)
+                    {
+                        lstfile.Add(moclsForm.VerifiedFileUpload.FullFileName);
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+                throw;
+            }
+
+
+
+        }
+        public void Dispose()
+        {
+            EC.OnFieldChanged -= OnFieldChanged;
+        }
+        List<string> rdOptions = new List<string>()
+        {
+            "Loss",
+            "Damage",
+        };
+
+        private async Task InsertClaim()
+        {
+          
+            try
+            {
+                // Clear the earlier server errors first, so the error list in the markup shows
+                // only the outcome of this submit.
+                moclsForm.ListofError = null;
+                if (EC.Validate())
+                {
+                    GetListofFileName();
+                    // The server's reply replaces the model, but EC still points to the old
+                    // instance, so later edits and validation go to the object from before submit.
+                    moclsForm = await ProductRepo.SubmiteBayIntClaim(moclsForm);
+                    // A null error list from the server means success; a non-null list is shown by
+                    // the markup instead of the notice.
+                    if (moclsForm.ListofError == null)
+                    {
+                        _notification.Show();
+                    }
+                   
+                }
+                  
+                
+               
+               
+            }
+            catch (Exception ex)
+            {
+                throw;
+            }
+        }
+        List<IBrowserFile> loadedFiles = new();
+        long maxFileSize = 1024 * 5 * 3;
+        int maxAllowedFiles = 3;
+    }
+}
