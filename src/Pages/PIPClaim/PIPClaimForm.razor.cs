@@ -2,8 +2,8 @@ using BlazorApp.Client.Shared;
 using BlazorBootstrap;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
-using PIPClaimBusinessLibrary;
-using PIPShared.Shared;
+using QUAVITORClaimBusinessLibrary;
+using QUAVITORShared.Shared;
 
 namespace BlazorApp.Client.Pages.PIPClaim
 {
@@ -15,7 +15,7 @@ namespace BlazorApp.Client.Pages.PIPClaim
         readonly string lstrSourceName = "ClaimForm";
         SuccessNotification? _notification;
 
-        PIPClaimBusinessLibrary.clsPIPClaimForm moclsForm = new();
+        QUAVITORClaimBusinessLibrary.clsQUAVITORClaimForm moclsForm = new();
         private EditContext EC { get; set; }
 
         clsFileUpload moCarrierClaimForm;
@@ -71,7 +71,7 @@ namespace BlazorApp.Client.Pages.PIPClaim
                     // The returned object replaces the form model while EC still wraps the model
                     // from OnInitialized. Validation and field notifications therefore keep
                     // running against the earlier instance.
-                    moclsForm = await ProductRepo.SubmitPIPClaim(moclsForm);
+                    moclsForm = await ProductRepo.SubmitQUAVITORClaim(moclsForm);
                     // A non-null ListofError is shown by the markup below the email field, and no
                     // success notification appears.
                     if (moclsForm.ListofError == null)
@@ -172,7 +172,7 @@ namespace BlazorApp.Client.Pages.PIPClaim
                     {
 
                         // Derived balance: invoice cost minus what the carrier paid minus salvage,
-                        // e.g. 500 - 300 - 50 = 200. It is not clamped, so it goes negative when
+                        // e.g. 500 - 300 - 50 = 150. It is not clamped, so it goes negative when
                         // the deductions exceed the invoice cost.
                         moclsForm.AmounttobePaid = moclsForm.InvoiceCost - moclsForm.LessAmount - moclsForm.LessSalvage;
                         // The read-only balance field is never edited by the user, so its

@@ -2,8 +2,8 @@ using BlazorBootstrap;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
-using PIPClaimBusinessLibrary;
-using PIPShared.Shared;
+using QUAVITORClaimBusinessLibrary;
+using QUAVITORShared.Shared;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,7 +25,7 @@ namespace BlazorApp.Client.Pages.PIPClaim
         /// This name is stamped onto every claim submitted from this page before it is sent.
         /// </summary>
         readonly string lstrSourceName = "ClaimFormUSPS";
-        clsPIPClaimUSPSForm moclsForm = new clsPIPClaimUSPSForm();
+        clsQUAVITORClaimUSPSForm moclsForm = new clsQUAVITORClaimUSPSForm();
         EditContext EC { get; set; }
         [Inject] public IProductHttpRepository ProductRepo { get; set; }
         [Inject] public IJSRuntime jsRuntime { get; set; }

@@ -1,18 +1,16 @@
 using BlazorApp.Client.HttpRepository;
-using ShipCoverIntBusinessLibrary;
+using DrariDexIntBusinessLibrary;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.JSInterop;
-using PIPShared.Shared;
+using QUAVITORShared.Shared;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PIPShared;
 using Microsoft.AspNetCore.Components.Web;
 using BlazorApp.Client.Shared;
-using PIPClaimBusinessLibrary;
-using BlazorApp.Client.Pages.Claim;
-using PIPClientLoginBusinessLibrary;
+using QUAVITORClaimBusinessLibrary;
+using QUAVITORClientLoginBusinessLibrary;
 using BlazorBootstrap;
 
 
@@ -23,10 +21,10 @@ namespace BlazorApp.Client.Pages.eBayIntClaim
     public partial class CreateeBayClaim
     {
         private SuccessNotification _notification;
-        private ShipCoverIntBusinessLibrary.clsICF_Form moclsForm = new ShipCoverIntBusinessLibrary.clsICF_Form();
+        private DrariDexIntBusinessLibrary.clsICF_Form moclsForm = new DrariDexIntBusinessLibrary.clsICF_Form();
 
-        private PIPShared.Shared.clsFileUpload moClaimFile;
-        private PIPShared.Shared.clsFileUpload moVerifiedFile;
+        private QUAVITORShared.Shared.clsFileUpload moClaimFile;
+        private QUAVITORShared.Shared.clsFileUpload moVerifiedFile;
         private EditContext editContext;
         private bool isLoading;
         EditContext EC { get; set; }
