@@ -1,0 +1,83 @@
+using System.Net;
+using BlazorApp.Client.HttpRepository;
+using BlazorApp.Client.Pages.PIPClaim;
+using Bunit;
+using Xunit;
+
+namespace BlazorApp.Client.Tests
+{
+    /// <summary>
+    /// The rules that the jobs rest on: required fields, the balance, the e-mail confirmation and
+    /// the repository's upload switch.
+    /// </summary>
+    public class RuleTests : ClaimServerTestContext
+    {
+        [Fact]
+        public void PIPClaimForm_EmptySubmitShowsRequiredMessagesAndSendsNothing()
+        {
+            var page = Render<PIPClaimForm>();
+
+            page.Find("button.button").Click();
+
+            var lstMessages = page.FindAll(".validation-message").Select(m => m.TextContent).ToList();
+            Assert.Contains("Insured's name is required.", lstMessages);
+            Assert.Contains("A copy of the carrier's claim check and stub is required.", lstMessages);
+            Assert.Contains("Select the checkbox to certify the statements.", lstMessages);
+            Assert.DoesNotContain(lstMessages, m => m.Contains("repair receipt"));
+            Assert.Empty(Store.Claims);
+        }
+
+        [Fact]
+        public void PIPClaimForm_BalanceFollowsTheAmountsAndMayNotBeNegative()
+        {
+            var page = Render<PIPClaimForm>();
+            var loBalance = page.Find("[name='moclsForm.AmounttobePaid']");
+
+            Enter(page, "InvoiceCost", "500");
+            Enter(page, "LessAmount", "300");
+            Enter(page, "LessSalvage", "50");
+            Assert.Equal("150", loBalance.GetAttribute("value"));
+            Assert.DoesNotContain("Balance to be paid must be above 0.", page.Markup);
+
+            Enter(page, "LessAmount", "600");
+            Assert.Equal("-150", loBalance.GetAttribute("value"));
+            Assert.Contains("Balance to be paid must be above 0.", page.Markup);
+        }
+
+        [Fact]
+        public void CreateeBayClaim_MismatchedPayPalConfirmationShowsItsMessageAndSendsNothing()
+        {
+            var page = JobTests.FillEBayClaim(this, "EB-3", "other@example.com");
+
+            page.Find("button.button").Click();
+
+            Assert.Equal("The PayPal email addresses do not match.", Assert.Single(page.FindAll(".validation-message")).TextContent);
+            Assert.Empty(Store.Claims);
+        }
+
+        [Fact]
+        public async Task UploadProductImage_SendsOnlyForTheTwoProgramsAndRaisesTheServerText()
+        {
+            var loHandler = new FailingHandler();
+            var loRepository = new ProductHttpRepository(new HttpClient(loHandler) { BaseAddress = new Uri("http://localhost/") });
+
+            Assert.Null(await loRepository.UploadProductImage(new MultipartFormDataContent(), "OtherProgram"));
+            Assert.Equal(0, loHandler.Requests);
+
+            var loError = await Assert.ThrowsAsync<ApplicationException>(() => loRepository.UploadProductImage(new MultipartFormDataContent(), "pipclaim"));
+            Assert.Equal("Upload folder is full", loError.Message);
+            Assert.Equal(1, loHandler.Requests);
+        }
+
+        private class FailingHandler : HttpMessageHandler
+        {
+            public int Requests;
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                Requests++;
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.InternalServerError) { Content = new StringContent("Upload folder is full") });
+            }
+        }
+    }
+}
