@@ -9,7 +9,7 @@ namespace BlazorApp.Client.Pages.PIPClaim
 {
     [Route("/PIPClaim/claim/createclaimform")]
     [Layout(typeof(Shared.PIPLayout))]
-    public partial class PIPClaimForm
+    public partial class PIPClaimForm : IDisposable
     {
         #region Variables
         readonly string lstrSourceName = "ClaimForm";

@@ -19,7 +19,7 @@ namespace BlazorApp.Client.Pages.PIPClaim
 {
     [Layout(typeof(BlazorApp.Client.Shared.PIPLayout))]
     [Route("/PIPClaim/claim/createclaimUSPSform")]
-    public class PIPClaimFormUSPS : ComponentBase
+    public class PIPClaimFormUSPS : ComponentBase, IDisposable
     {
         /// <summary>
         /// This name is stamped onto every claim submitted from this page before it is sent.

@@ -18,7 +18,7 @@ namespace BlazorApp.Client.Pages.eBayIntClaim
 {
     [Layout(typeof(Shared.EBayLayout))]
     [Route("/PIPClaim/eBayIntClaim/CreateeBayClaim")]
-    public partial class CreateeBayClaim
+    public partial class CreateeBayClaim : IDisposable
     {
         private SuccessNotification _notification;
         private DrariDexIntBusinessLibrary.clsICF_Form moclsForm = new DrariDexIntBusinessLibrary.clsICF_Form();
