@@ -116,13 +116,16 @@ namespace BlazorApp.Client.HttpRepository
                 var content = new StringContent(JsonSerializer.Serialize(pClaimForm, lclsOption), Encoding.UTF8, "application/json");
 
                 var response = await _client.PostAsync("eBayInt", content);
-                // The status code is not checked here, so an error body is passed to the
-                // deserializer and may throw or yield a partly empty form.
+                // A failing status raises the server's text, as the upload does, so an error body
+                // never reaches the caller as a form.
                 var content1 = await response.Content.ReadAsStringAsync();
+                if (!response.IsSuccessStatusCode)
+                {
+                    throw new ApplicationException(content1);
+                }
                 var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
-                // A JSON null response makes this null, which is returned despite the non-nullable
-                // signature.
-                lClaimForm = JsonSerializer.Deserialize<clsICF_Form>(content1, options);
+                // A JSON null response raises its text too, so no null form is returned.
+                lClaimForm = JsonSerializer.Deserialize<clsICF_Form>(content1, options) ?? throw new ApplicationException(content1);
             }
             catch (Exception)
             {
@@ -146,11 +149,15 @@ namespace BlazorApp.Client.HttpRepository
                 var content = new StringContent(JsonSerializer.Serialize(pClaimForm, lclsOption), Encoding.UTF8, "application/json");
 
                 var response = await _client.PostAsync("QUAVITORClaim", content);
-                // As with the other submit methods, a non-success status is not checked before
-                // deserializing.
+                // As with the other submit methods, a non-success status or a JSON null raises the
+                // server's text.
                 var content1 = await response.Content.ReadAsStringAsync();
+                if (!response.IsSuccessStatusCode)
+                {
+                    throw new ApplicationException(content1);
+                }
                 var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
-                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimForm>(content1, options);
+                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimForm>(content1, options) ?? throw new ApplicationException(content1);
             }
             catch (Exception)
             {
@@ -174,11 +181,14 @@ namespace BlazorApp.Client.HttpRepository
                 var content = new StringContent(JsonSerializer.Serialize(pClaimForm, lclsOption), Encoding.UTF8, "application/json");
 
                 var response = await _client.PostAsync("QUAVITORClaimUSPS", content);
-                // The response status is not checked, so an error body goes straight to
-                // deserialization.
+                // A non-success status or a JSON null raises the server's text instead of a form.
                 var content1 = await response.Content.ReadAsStringAsync();
+                if (!response.IsSuccessStatusCode)
+                {
+                    throw new ApplicationException(content1);
+                }
                 var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
-                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimUSPSForm>(content1, options);
+                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimUSPSForm>(content1, options) ?? throw new ApplicationException(content1);
             }
             catch (Exception)
             {

@@ -58,7 +58,7 @@ namespace BlazorApp.Client.Tests
         [Fact]
         public async Task UploadProductImage_SendsOnlyForTheTwoProgramsAndRaisesTheServerText()
         {
-            var loHandler = new FailingHandler();
+            var loHandler = new ReplyHandler(HttpStatusCode.InternalServerError, "Upload folder is full");
             var loRepository = new ProductHttpRepository(new HttpClient(loHandler) { BaseAddress = new Uri("http://localhost/") });
 
             Assert.Null(await loRepository.UploadProductImage(new MultipartFormDataContent(), "OtherProgram"));
@@ -69,14 +69,26 @@ namespace BlazorApp.Client.Tests
             Assert.Equal(1, loHandler.Requests);
         }
 
-        private class FailingHandler : HttpMessageHandler
+        [Theory]
+        [InlineData(HttpStatusCode.BadRequest, "{\"title\":\"One or more validation errors occurred.\"}")]
+        [InlineData(HttpStatusCode.OK, "null")]
+        public async Task SubmitClaims_RaiseTheServerTextOnAFailingStatusOrANullReply(HttpStatusCode status, string reply)
+        {
+            var loRepository = new ProductHttpRepository(new HttpClient(new ReplyHandler(status, reply)) { BaseAddress = new Uri("http://localhost/") });
+
+            Assert.Equal(reply, (await Assert.ThrowsAsync<ApplicationException>(() => loRepository.SubmitQUAVITORClaim(new()))).Message);
+            Assert.Equal(reply, (await Assert.ThrowsAsync<ApplicationException>(() => loRepository.SubmitPIPUSPSClaim(new()))).Message);
+            Assert.Equal(reply, (await Assert.ThrowsAsync<ApplicationException>(() => loRepository.SubmiteBayIntClaim(new()))).Message);
+        }
+
+        private class ReplyHandler(HttpStatusCode status, string reply) : HttpMessageHandler
         {
             public int Requests;
 
             protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 Requests++;
-                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.InternalServerError) { Content = new StringContent("Upload folder is full") });
+                return Task.FromResult(new HttpResponseMessage(status) { Content = new StringContent(reply) });
             }
         }
     }
