@@ -59,6 +59,21 @@ namespace BlazorApp.Client.Tests
             page.WaitForAssertion(() => Assert.Contains("Your claim has been filed", page.Find(".success-notification").TextContent));
         }
 
+        /// <summary>
+        /// After a filing the page holds the server's reply: clearing a required field of it and
+        /// submitting again must show the field's message and send nothing.
+        /// </summary>
+        private void AssertRefilingChecksTheReply(IRenderedComponent<IComponent> page, string field, string message)
+        {
+            // Once the submit ends the page renders the reply, whose fields nobody has modified yet.
+            page.WaitForAssertion(() => Assert.DoesNotContain("modified", page.Find($"[name='moclsForm.{field}']").ClassName));
+            Enter(page, field, "");
+            page.Find("button.button").Click();
+
+            Assert.Contains(message, page.FindAll(".validation-message").Select(m => m.TextContent));
+            Assert.Single(Store.Claims);
+        }
+
         [Fact]
         public void PIPClaimForm_FiledWithItsFiles()
         {
@@ -76,6 +91,7 @@ namespace BlazorApp.Client.Tests
             Assert.Equal(350, loClaim.AmounttobePaid);
             Assert.Equal(2, loClaim.ListofFullFileName!.Count);
             Assert.All(loClaim.ListofFullFileName, f => Assert.True(File.Exists(f)));
+            AssertRefilingChecksTheReply(page, "InsuredName", "Insured's name is required.");
         }
 
         [Fact]
@@ -94,6 +110,7 @@ namespace BlazorApp.Client.Tests
             Assert.Equal("ClaimFormUSPS", loClaim.ClaimSourceName);
             Assert.Equal("9400-USPS-1", loClaim.TrackingNumber);
             Assert.Equal(2, loClaim.ListofFullFileName!.Count);
+            AssertRefilingChecksTheReply(page, "TrackingNumber", "Tracking number is required.");
         }
 
         [Fact]
@@ -107,6 +124,7 @@ namespace BlazorApp.Client.Tests
             var loClaim = Assert.IsType<clsICF_Form>(Assert.Single(Store.Claims).Form);
             Assert.Equal("EB-1", loClaim.TrackingNumber);
             Assert.Equal("order.png", loClaim.ClaimFileUpload!.FileName);
+            AssertRefilingChecksTheReply(page, "TrackingNumber", "Tracking number is required.");
         }
 
         [Fact]

@@ -68,10 +68,12 @@ namespace BlazorApp.Client.Pages.PIPClaim
                     // The file name list is rebuilt just before each submit, so it matches the
                     // currently attached uploads.
                     GetListofFileName();
-                    // The returned object replaces the form model while EC still wraps the model
-                    // from OnInitialized. Validation and field notifications therefore keep
-                    // running against the earlier instance.
+                    // The returned object replaces the form model, and EC is rebuilt around it, so
+                    // validation and field notifications run against the model the inputs bind to.
                     moclsForm = await ProductRepo.SubmitQUAVITORClaim(moclsForm);
+                    EC.OnFieldChanged -= OnFieldChanged;
+                    EC = new(moclsForm);
+                    EC.OnFieldChanged += OnFieldChanged;
                     // A non-null ListofError is shown by the markup below the email field, and no
                     // success notification appears.
                     if (moclsForm.ListofError == null)

@@ -219,9 +219,13 @@ namespace BlazorApp.Client.Pages.PIPClaim
                     // The file list must be built just before sending, because uploads can change
                     // right up to submit.
                     GetListofFileName();
-                    // The server's reply replaces the form model. Any errors it reports arrive in
-                    // ListofError and are rendered under the signature block.
+                    // The server's reply replaces the form model, and EC is rebuilt around it. Any
+                    // errors it reports arrive in ListofError and are rendered under the signature
+                    // block.
                     moclsForm = await ProductRepo.SubmitPIPUSPSClaim(moclsForm);
+                    EC.OnFieldChanged -= OnFieldChanged;
+                    EC = new EditContext(moclsForm);
+                    EC.OnFieldChanged += OnFieldChanged;
                     // A null error list is taken as success. An empty, non-null list does not show
                     // the notice.
                     if (moclsForm.ListofError == null)

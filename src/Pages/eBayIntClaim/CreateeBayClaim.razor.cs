@@ -143,9 +143,12 @@ namespace BlazorApp.Client.Pages.eBayIntClaim
                 if (EC.Validate())
                 {
                     GetListofFileName();
-                    // The server's reply replaces the model, but EC still points to the old
-                    // instance, so later edits and validation go to the object from before submit.
+                    // The server's reply replaces the model, and EC is rebuilt around it, so later
+                    // edits and validation go to the reply.
                     moclsForm = await ProductRepo.SubmiteBayIntClaim(moclsForm);
+                    EC.OnFieldChanged -= OnFieldChanged;
+                    EC = new EditContext(moclsForm);
+                    EC.OnFieldChanged += OnFieldChanged;
                     // A null error list from the server means success; a non-null list is shown by
                     // the markup instead of the notice.
                     if (moclsForm.ListofError == null)
