@@ -47,12 +47,12 @@ namespace BlazorApp.Client.Pages.PIPClaim
 
         private void OnFieldChanged(object sender, FieldChangedEventArgs e)
         {
-            var lstrFieldName = e.FieldIdentifier;
+            var loFieldIdentifier = e.FieldIdentifier;
             try
             {
                 if (moclsForm != null)
                 {
-                    switch (lstrFieldName.FieldName)
+                    switch (loFieldIdentifier.FieldName)
                     {
                         // Only these three inputs feed the balance. Edits to any other field leave
                         // AmounttobePaid as it is.
@@ -116,37 +116,36 @@ namespace BlazorApp.Client.Pages.PIPClaim
                         // this slot see it. The notification that follows clears the slot's error
                         // message.
                         moclsForm.USPSTracerForm = pclsFileUpload;
-                        var FoundationPR = EC.Field("USPSTracerForm");
-                        EC.NotifyFieldChanged(FoundationPR);
+                        var tracerFormField = EC.Field("USPSTracerForm");
+                        EC.NotifyFieldChanged(tracerFormField);
                         break;
                     case "CorrespondencefromConsignee":
                         moclsForm.CorrespondencefromConsignee = pclsFileUpload;
-                        var Pre1968LL = EC.Field("CorrespondencefromConsignee");
-                        EC.NotifyFieldChanged(Pre1968LL);
+                        var correspondenceField = EC.Field("CorrespondencefromConsignee");
+                        EC.NotifyFieldChanged(correspondenceField);
                         break;
                     case "OriginalInvoicetoCosignee":
                         moclsForm.OriginalInvoicetoCosignee = pclsFileUpload;
-                        var VermontLeaseHoldRO = EC.Field("OriginalInvoicetoCosignee");
-                        EC.NotifyFieldChanged(VermontLeaseHoldRO);
+                        var invoiceField = EC.Field("OriginalInvoicetoCosignee");
+                        EC.NotifyFieldChanged(invoiceField);
                         break;
                     case "PostalServiceDeliveryConfirmationReceipt":
                         moclsForm.PostalServiceDeliveryConfirmationReceipt = pclsFileUpload;
-                        var FoundationRO = EC.Field("PostalServiceDeliveryConfirmationReceipt");
-                        EC.NotifyFieldChanged(FoundationRO);
+                        var deliveryReceiptField = EC.Field("PostalServiceDeliveryConfirmationReceipt");
+                        EC.NotifyFieldChanged(deliveryReceiptField);
                         break;
                     case "CheckfromUSPS":
                         moclsForm.CheckfromUSPS = pclsFileUpload;
-                        var Pre1968RO = EC.Field("CheckfromUSPS");
-                        EC.NotifyFieldChanged(Pre1968RO);
+                        var uspsCheckField = EC.Field("CheckfromUSPS");
+                        EC.NotifyFieldChanged(uspsCheckField);
                         break;
                     case "ShippingSystemDailyReport":
                         moclsForm.ShippingSystemDailyReport = pclsFileUpload;
-                        var OilTankRO = EC.Field("ShippingSystemDailyReport");
-                        EC.NotifyFieldChanged(OilTankRO);
+                        var dailyReportField = EC.Field("ShippingSystemDailyReport");
+                        EC.NotifyFieldChanged(dailyReportField);
                         break;
 
                 }
-                var lstrFullFileName = pclsFileUpload.FileName;
             }
         }
         private void GetListofFileName()
@@ -742,8 +741,8 @@ namespace BlazorApp.Client.Pages.PIPClaim
         /// These strings are both saved as ClaimType and shown as captions. Changing one changes
         /// the value sent to the server.
         /// </summary>
-        private List<string> rdOptions = new List<string>(){$$$"""Loss""",
-            $$$"""Damage""",
-            $$$"""Shortage"""};
+        private List<string> rdOptions = new List<string>(){"Loss",
+            "Damage",
+            "Shortage"};
     }
 }
