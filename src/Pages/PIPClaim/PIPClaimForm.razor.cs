@@ -230,8 +230,6 @@ namespace BlazorApp.Client.Pages.PIPClaim
                         break;
                 }
 
-                string? llstrFileName = pclsFileUpload.FileName;
-
             }
 
 

@@ -72,20 +72,19 @@ namespace BlazorApp.Client.Pages.eBayIntClaim
                         moclsForm.ClaimFileUpload = pclsFileUpload;
                         // Field names are given as strings, so renaming the property on the form
                         // class breaks this link to its ValidationMessage without a compile error.
-                        FieldIdentifier le = EC.Field("ClaimFileUpload");
+                        FieldIdentifier claimFileField = EC.Field("ClaimFileUpload");
                         // Raising the change event revalidates this field, so the "required"
                         // message for the screenshot clears as soon as a file is chosen.
-                        EC.NotifyFieldChanged(le);
+                        EC.NotifyFieldChanged(claimFileField);
                         break;
                     case "VerifiedFileUpload":
                         moclsForm.VerifiedFileUpload = pclsFileUpload;
-                        FieldIdentifier vef= EC.Field("VerifiedFileUpload");
-                        EC.NotifyFieldChanged(vef);
+                        FieldIdentifier verifiedFileField = EC.Field("VerifiedFileUpload");
+                        EC.NotifyFieldChanged(verifiedFileField);
                         break;
                     default:
                         break;
                 }
-                var pass = pclsFileUpload.FileName;
                
             }
         }

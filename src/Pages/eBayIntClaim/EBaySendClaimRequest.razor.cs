@@ -42,10 +42,9 @@ public class EBaySendClaimRequest : ComponentBase
         {
             // The tracking number goes into the URL unencoded; a value containing '&' or '#' would
             // change the query sent to the server.
-            var loCSFResult = await Http.GetFromJsonAsync<clsCSFResult>($"ClaimStatus?TrackingNumber={lstrTrackingNumber}");
             // A JSON null body leaves this field null, which renders the same as having no query
             // parameter.
-            this.loCSFResult = loCSFResult!;
+            loCSFResult = await Http.GetFromJsonAsync<clsCSFResult>($"ClaimStatus?TrackingNumber={lstrTrackingNumber}");
         }
     }
     private async Task tryQueryString()
