@@ -53,8 +53,7 @@ namespace BlazorApp.Client.HttpRepository
 
                     // Case-insensitive matching lets camelCase server JSON bind to the PascalCase
                     // properties.
-                    var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
-                    loclsFileUpload = JsonSerializer.Deserialize<clsFileUpload>(lstrResult, options);
+                    loclsFileUpload = JsonSerializer.Deserialize<clsFileUpload>(lstrResult, _options);
                 }
                 
             }
@@ -69,13 +68,13 @@ namespace BlazorApp.Client.HttpRepository
         {
             bool lboolReturn = false;
 
-            var pstrURL = "QUAVITORClaimInitialLog";
+            var lstrLogText = "QUAVITORClaimInitialLog";
             try
             {
                 // For source "web" the body is the text QUAVITORClaimInitialLog-web, sent with a
                 // JSON content type even though it is not quoted JSON.
-                pstrURL = $"{pstrURL}-{pstrSource}";
-                var content = new StringContent(pstrURL, Encoding.UTF8, "application/json");
+                lstrLogText = $"{lstrLogText}-{pstrSource}";
+                var content = new StringContent(lstrLogText, Encoding.UTF8, "application/json");
 
                 HttpResponseMessage? lpostResult = await _client.PostAsync("QUAVITORClaimInitialLog/", content);
                 if (lpostResult != null)
@@ -118,14 +117,13 @@ namespace BlazorApp.Client.HttpRepository
                 var response = await _client.PostAsync("eBayInt", content);
                 // A failing status raises the server's text, as the upload does, so an error body
                 // never reaches the caller as a form.
-                var content1 = await response.Content.ReadAsStringAsync();
+                var lstrResult = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode)
                 {
-                    throw new ApplicationException(content1);
+                    throw new ApplicationException(lstrResult);
                 }
-                var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
                 // A JSON null response raises its text too, so no null form is returned.
-                lClaimForm = JsonSerializer.Deserialize<clsICF_Form>(content1, options) ?? throw new ApplicationException(content1);
+                lClaimForm = JsonSerializer.Deserialize<clsICF_Form>(lstrResult, _options) ?? throw new ApplicationException(lstrResult);
             }
             catch (Exception)
             {
@@ -151,13 +149,12 @@ namespace BlazorApp.Client.HttpRepository
                 var response = await _client.PostAsync("QUAVITORClaim", content);
                 // As with the other submit methods, a non-success status or a JSON null raises the
                 // server's text.
-                var content1 = await response.Content.ReadAsStringAsync();
+                var lstrResult = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode)
                 {
-                    throw new ApplicationException(content1);
+                    throw new ApplicationException(lstrResult);
                 }
-                var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
-                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimForm>(content1, options) ?? throw new ApplicationException(content1);
+                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimForm>(lstrResult, _options) ?? throw new ApplicationException(lstrResult);
             }
             catch (Exception)
             {
@@ -182,13 +179,12 @@ namespace BlazorApp.Client.HttpRepository
 
                 var response = await _client.PostAsync("QUAVITORClaimUSPS", content);
                 // A non-success status or a JSON null raises the server's text instead of a form.
-                var content1 = await response.Content.ReadAsStringAsync();
+                var lstrResult = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode)
                 {
-                    throw new ApplicationException(content1);
+                    throw new ApplicationException(lstrResult);
                 }
-                var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
-                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimUSPSForm>(content1, options) ?? throw new ApplicationException(content1);
+                lClaimForm = JsonSerializer.Deserialize<clsQUAVITORClaimUSPSForm>(lstrResult, _options) ?? throw new ApplicationException(lstrResult);
             }
             catch (Exception)
             {
