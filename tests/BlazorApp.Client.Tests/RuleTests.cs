@@ -8,7 +8,7 @@ namespace BlazorApp.Client.Tests
 {
     /// <summary>
     /// The rules that the jobs rest on: required fields, the balance, the e-mail confirmation and
-    /// the repository's upload switch.
+    /// the repository's upload switch and submit errors.
     /// </summary>
     public class RuleTests : ClaimServerTestContext
     {
